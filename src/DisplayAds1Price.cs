@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DisplayAds1Price : MonoBehaviour
+{
+	private Text text;
+
+	private Purchaser purchaser;
+
+	public DisplayAds1Price()
+	{
+	}
+
+	private void Awake()
+	{
+		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();
+		this.text = base.GetComponent<Text>();
+	}
+
+	private void Update()
+	{
+		this.text.text = this.purchaser.PriceRemoveAds1.ToString();
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DisplayAds3Price : MonoBehaviour
+{
+	private Text text;
+
+	private Purchaser purchaser;
+
+	public DisplayAds3Price()
+	{
+	}
+
+	private void Awake()
+	{
+		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();
+		this.text = base.GetComponent<Text>();
+	}
+
+	private void Update()
+	{
+		this.text.text = (new StringBuilder()).Append(this.purchaser.PriceRemoveAds3.ToString()).Append(" **").ToString();
+	}
+}
