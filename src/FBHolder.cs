@@ -124,9 +124,9 @@ public class FBHolder : MonoBehaviour
 
 	public void ContinueAfterInterstitial()
 	{
-		if (PlayerPrefsManager.GetSoundState() == "on")
+		if (PlayerPrefsManager.GetSoundState() == 1)
 		{
-			UnityEngine.Object.FindObjectOfType<AudioManager>().PlaySoundTrackMenu();
+			UnityEngine.Object.FindObjectOfType<MusicManager>().PlayMusic();
 		}
 	}
 

@@ -330,7 +330,7 @@ public class GamePlayManager : MonoBehaviour {
 	}
 	public void BackToMenu() {
 		Time.timeScale = 1;
-		SceneManager.LoadScene("01_menu");
+		SceneManager.LoadScene("01_choose_island");
 	}
 	public void GameOver() {
 		// Repeated calls start the lose sequence only once.
