@@ -52,10 +52,11 @@ public static class Scenes {
 		}
 	}
 
-	static T Label<T>(string name, Transform parent) where T : Component {
+	/// <summary>A text with the script that fills it.</summary>
+	static T Label<T>(string name, Transform parent, params object[] fields) where T : Component {
 		GameObject label = Go(name, parent);
 		label.AddComponent<Text>();
-		return label.AddComponent<T>();
+		return Add<T>(label, fields);
 	}
 
 	static AudioClip Clip(string name) => new AudioClip { name = name };
@@ -155,7 +156,7 @@ public static class Scenes {
 			Add<Island>(island, "islandNo", i);
 			if (i > 1) {
 				Add<LockIcon>(Go("Lock", island.transform), "levelNo", i);
-				Add<UnclockCountText>(Label<Text>("Boats To Unlock", island.transform).gameObject, "levelNo", i);
+				Label<UnclockCountText>("Boats To Unlock", island.transform, "levelNo", i);
 			}
 		}
 		GameObject mapMenu = Go("Map Menu");
