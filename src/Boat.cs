@@ -67,7 +67,6 @@ public class Boat : MonoBehaviour {
 		if (Input.GetMouseButton(0)) {
 			drawnPoints.Add(point);
 		} else if (Input.GetMouseButtonUp(0)) {
-			// Curver keeps its indexes in range only with smoothness 1.
 			path = Curver.MakeSmoothCurve(drawnPoints, 1f);
 			drawnPoints = null;
 		}

@@ -28,7 +28,7 @@ public class Curver : MonoBehaviour
 			points = new List<Vector3>(arrayToCurve);
 			if (j <= curvedLength - 6)
 			{
-				curvedPoints.Add(points[j]);
+				curvedPoints.Add(points[j / Mathf.RoundToInt(smoothness)]);
 			}
 			else
 			{

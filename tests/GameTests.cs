@@ -39,6 +39,11 @@ public class GameTests : Play {
 		Assert.Equal(1, PlayerPrefsManager.GetLanded());
 		Assert.Equal(1, PlayerPrefsManager.GetBestScore(1));
 		Assert.Contains("[sound] Boat Unloaded", Output);
+
+		List<Vector3> drawn = Enumerable.Range(0, 10).Select(x => new Vector3(x, 0f)).ToList();
+		List<Vector3> curve = Curver.MakeSmoothCurve(drawn, 2f);
+		Assert.Equal(20, curve.Count);
+		Assert.Equal(new[] { drawn[0], drawn[9] }, new[] { curve[0], curve[19] });
 	}
 
 	[Fact]
