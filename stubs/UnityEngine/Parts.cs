@@ -61,7 +61,9 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
 					CircleCollider2D a = colliders[i], b = colliders[j];
-					if (Vector2.Distance(a.Center, b.Center) > a.radius + b.radius || !now.Add((a, b)) || touching.Contains((a, b))) continue;
+					if (Vector2.Distance(a.Center, b.Center) > a.radius + b.radius) continue;
+					now.Add((a, b));
+					if (touching.Contains((a, b))) continue;
 					Engine.SendAll(a.gameObject, "OnTriggerEnter2D", b);
 					Engine.SendAll(b.gameObject, "OnTriggerEnter2D", a);
 				}
