@@ -10,10 +10,6 @@ public class BuyRemoveAds3 : MonoBehaviour
 
 	private Button button;
 
-	public BuyRemoveAds3()
-	{
-	}
-
 	private void Awake()
 	{
 		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();

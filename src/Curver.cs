@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class Curver : MonoBehaviour
 {
-	public Curver()
-	{
-	}
-
 	public static List<Vector3> MakeSmoothCurve(List<Vector3> arrayToCurve, float smoothness)
 	{
 		int i;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class DebugText : MonoBehaviour
 {
-	public DebugText()
-	{
-	}
-
 	private void Start()
 	{
 	}

@@ -8,10 +8,6 @@ public class DisplayAds1Price : MonoBehaviour
 
 	private Purchaser purchaser;
 
-	public DisplayAds1Price()
-	{
-	}
-
 	private void Awake()
 	{
 		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();

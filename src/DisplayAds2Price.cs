@@ -10,10 +10,6 @@ public class DisplayAds2Price : MonoBehaviour
 
 	private Purchaser purchaser;
 
-	public DisplayAds2Price()
-	{
-	}
-
 	private void Awake()
 	{
 		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();

@@ -10,10 +10,6 @@ public class DisplayAds3Price : MonoBehaviour
 
 	private Purchaser purchaser;
 
-	public DisplayAds3Price()
-	{
-	}
-
 	private void Awake()
 	{
 		this.purchaser = UnityEngine.Object.FindObjectOfType<Purchaser>();

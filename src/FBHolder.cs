@@ -76,10 +76,6 @@ public class FBHolder : MonoBehaviour
 
 	private string bestLandedString;
 
-	public FBHolder()
-	{
-	}
-
 	private void Awake()
 	{
 		if (!FB.IsInitialized)

@@ -73,10 +73,6 @@ public class GameManager : MonoBehaviour
 		GameManager.shipsToUnlockHard = 500;
 	}
 
-	public GameManager()
-	{
-	}
-
 	private void Awake()
 	{
 		this.MakeSingelton();
