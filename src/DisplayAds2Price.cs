@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,6 +17,6 @@ public class DisplayAds2Price : MonoBehaviour
 
 	private void Update()
 	{
-		this.text.text = (new StringBuilder()).Append(this.purchaser.PriceRemoveAds2.ToString()).Append(" *").ToString();
+		this.text.text = this.purchaser.PriceRemoveAds2.ToString() + " *";
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,6 +17,6 @@ public class DisplayAds3Price : MonoBehaviour
 
 	private void Update()
 	{
-		this.text.text = (new StringBuilder()).Append(this.purchaser.PriceRemoveAds3.ToString()).Append(" **").ToString();
+		this.text.text = this.purchaser.PriceRemoveAds3.ToString() + " **";
 	}
 }

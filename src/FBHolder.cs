@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -156,7 +155,7 @@ public class FBHolder : MonoBehaviour
 	{
 		if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
 		{
-			Debug.Log((new StringBuilder()).Append("Share error: ").Append(result.Error).ToString());
+			Debug.Log("Share error: " + result.Error);
 		}
 		else if (!string.IsNullOrEmpty(result.PostId))
 		{
@@ -186,8 +185,8 @@ public class FBHolder : MonoBehaviour
 				Dictionary<string, object> picture = friend["picture"] as Dictionary<string, object>;
 				Dictionary<string, object> pictureData = picture["data"] as Dictionary<string, object>;
 				string url = pictureData["url"] as string;
-				this.dataFromFB = (new StringBuilder()).Append(this.dataFromFB).Append(id).Append("|").Append(firstName).Append("|").Append(url).Append(";").ToString();
-				this.uidFromFB = (new StringBuilder()).Append(this.uidFromFB).Append(id).Append(",").ToString();
+				this.dataFromFB = this.dataFromFB + id + "|" + firstName + "|" + url + ";";
+				this.uidFromFB = this.uidFromFB + id + ",";
 			}
 			base.StartCoroutine(this.LoadScoresFromServer(this.uidFromFB, this.dataFromFB));
 		}
@@ -207,8 +206,8 @@ public class FBHolder : MonoBehaviour
 			Dictionary<string, object> picture = me["picture"] as Dictionary<string, object>;
 			Dictionary<string, object> pictureData = picture["data"] as Dictionary<string, object>;
 			string url = pictureData["url"] as string;
-			this.dataFromFB = (new StringBuilder()).Append(this.dataFromFB).Append(id).Append("|").Append(firstName).Append("|").Append(url).Append(";").ToString();
-			this.uidFromFB = (new StringBuilder()).Append(this.uidFromFB).Append(id).Append(",").ToString();
+			this.dataFromFB = this.dataFromFB + id + "|" + firstName + "|" + url + ";";
+			this.uidFromFB = this.uidFromFB + id + ",";
 			base.StartCoroutine(this.CreateUpdateScore(id));
 		}
 	}
