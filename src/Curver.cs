@@ -20,7 +20,7 @@ public class Curver : MonoBehaviour
 		float t = 0f;
 		for (int j = 0; j < curvedLength + 1; j++)
 		{
-			t = Mathf.InverseLerp(0f, (float)curvedLength, (float)j);
+			t = Mathf.InverseLerp(0f, curvedLength, j);
 			points = new List<Vector3>(arrayToCurve);
 			if (j <= curvedLength - 6)
 			{

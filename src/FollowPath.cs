@@ -58,7 +58,7 @@ public class FollowPath : MonoBehaviour
 			return;
 		}
 		Vector3 direction = (this._currentPoint.Current.position - base.transform.position).normalized;
-		float angle = (float)Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+		float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 		Quaternion targetRotation = Quaternion.AngleAxis(angle - 90f, Vector3.forward);
 		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, 1f * Time.deltaTime);
 		Vector3 newPosition = base.transform.position + direction * Time.deltaTime * this.boatSpeed;

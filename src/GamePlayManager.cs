@@ -158,7 +158,7 @@ public class GamePlayManager : MonoBehaviour {
 			tornadosInGame = FindObjectsOfType<Tornado>();
 			if (tornadosInGame.Length < tornadosAllowedInGame) {
 				GameObject torn = (GameObject)Resources.Load("Prefabs/Tornado");
-				GameObject inst = Instantiate(torn);
+				Instantiate(torn);
 			}
 			boatsInGame = FindObjectsOfType<Boat>();
 			if (boatsInGame.Length < boatsAllowedInGame) {

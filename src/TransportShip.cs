@@ -29,7 +29,7 @@ public class TransportShip : MonoBehaviour {
 
 			GameObject explosion = (GameObject)Resources.Load("Prefabs/Explosion");
 
-			GameObject explosionClone = (GameObject)Instantiate(explosion, transform.position, Quaternion.identity);
+			GameObject explosionClone = Instantiate(explosion, transform.position, Quaternion.identity);
 
 			Destroy(explosionClone, 1.0f);
 		
