@@ -307,7 +307,7 @@ public class FBHolder : MonoBehaviour
 	private void Start()
 	{
 		this.lang = LanguageDetect.GetLanguage();
-		if (!(this.lang == "pl"))
+		if (this.lang != "pl")
 		{
 			this.bestScoreString = "Best score";
 			this.bestLandedString = "Most landings";

@@ -43,7 +43,7 @@ public class FollowPath : MonoBehaviour
 		}
 		this._currentPoint = this.Path.GetPathEnumerator();
 		this._currentPoint.MoveNext();
-		if (this._currentPoint.Current == default(Transform))
+		if (this._currentPoint.Current == null)
 		{
 			return;
 		}
@@ -53,7 +53,7 @@ public class FollowPath : MonoBehaviour
 
 	public void Update()
 	{
-		if (this._currentPoint == null || this._currentPoint.Current == default(Transform))
+		if (this._currentPoint == null || this._currentPoint.Current == null)
 		{
 			return;
 		}
