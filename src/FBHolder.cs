@@ -142,13 +142,13 @@ public class FBHolder : MonoBehaviour
 
 	public void FBLogin()
 	{
-		List<string> strs = new List<string>()
+		List<string> permissions = new List<string>()
 		{
 			"public_profile",
 			"email",
 			"user_friends"
 		};
-		FB.LogInWithReadPermissions(strs, new FacebookDelegate<ILoginResult>(this.AuthCallback));
+		FB.LogInWithReadPermissions(permissions, new FacebookDelegate<ILoginResult>(this.AuthCallback));
 	}
 
 	private void FeedCallback(IShareResult result)

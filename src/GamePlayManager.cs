@@ -75,7 +75,7 @@ public class GamePlayManager : MonoBehaviour {
 		shipExplosion = (GameObject)Resources.Load("Prefabs/Explosion");
 	}
 	private float moveSpawnPoint = 1f;
-	private float moveNewPlainAlert = 0.5f;
+	private float moveNewBoatWarning = 0.5f;
 
 	/// <summary>
 	/// Resets the shared GameManager state before the spawn coroutine starts, so the difficulty
@@ -171,7 +171,7 @@ public class GamePlayManager : MonoBehaviour {
 				GameObject spawningPoint = spawningPoints[spawningPointId];
 				// The warning shows inside the screen edge one second before the boat appears, and
 				// it lives for two seconds.
-				Vector2 warningPosition = CalculateNewPlainWaringnPosition(spawningPoint);
+				Vector2 warningPosition = CalculateNewBoatWarningPosition(spawningPoint);
 				GameObject newBoatWarning = (GameObject)Resources.Load("Prefabs/New Boat Warning");
 				GameObject newBoatWarningInst = Instantiate(newBoatWarning, warningPosition, Quaternion.identity);
 				newBoatWarningInst.gameObject.GetComponent<Animator>().Play("NewBoatWarning");
@@ -282,19 +282,19 @@ public class GamePlayManager : MonoBehaviour {
 	/// Places the warning 0.5 inside whichever edge the spawn point lies beyond. A point already on
 	/// screen gives (0, 0).
 	/// </summary>
-	private Vector2 CalculateNewPlainWaringnPosition(GameObject spawningPoint) {
+	private Vector2 CalculateNewBoatWarningPosition(GameObject spawningPoint) {
 		float x = spawningPoint.transform.position.x;
 		float y = spawningPoint.transform.position.y;
 		Vector2 vector = new Vector2();
 
 		if (x > upperRightCorner.x) {
-			vector = new Vector2(upperRightCorner.x - moveNewPlainAlert, y);
+			vector = new Vector2(upperRightCorner.x - moveNewBoatWarning, y);
 		} else if (x < bottomLeftCorner.x) {
-			vector = new Vector2(bottomLeftCorner.x + moveNewPlainAlert, y);
+			vector = new Vector2(bottomLeftCorner.x + moveNewBoatWarning, y);
 		} else if (y > upperRightCorner.y) {
-			vector = new Vector2(x, upperRightCorner.y - moveNewPlainAlert);
+			vector = new Vector2(x, upperRightCorner.y - moveNewBoatWarning);
 		} else if (y < bottomLeftCorner.y) {
-			vector = new Vector2(x, bottomLeftCorner.y + moveNewPlainAlert);
+			vector = new Vector2(x, bottomLeftCorner.y + moveNewBoatWarning);
 		}
 		return vector;
 	}

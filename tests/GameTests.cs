@@ -180,7 +180,7 @@ public class GameTests : Play {
 		Assert.Equal(new[] { new Vector2(min.x - 1f, 1f), new Vector2(max.x + 1f, -1f), new Vector2(2f, max.y + 1f), new Vector2(-2f, min.y - 1f) }.Select(v => v.ToString()),
 			points.Select(p => ((Vector2)p.transform.position).ToString()));
 		Assert.Equal(new[] { new Vector2(min.x + 0.5f, 1f), new Vector2(max.x - 0.5f, -1f), new Vector2(2f, max.y - 0.5f), new Vector2(-2f, min.y + 0.5f) }.Select(v => v.ToString()),
-			points.Select(p => Private(game, "CalculateNewPlainWaringnPosition", p).ToString()));
+			points.Select(p => Private(game, "CalculateNewBoatWarningPosition", p).ToString()));
 	}
 
 	[Fact]
